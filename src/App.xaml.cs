@@ -1,0 +1,4 @@
+namespace BRIVAVIK;
+
+public partial class App {
+}
