@@ -1,6 +1,7 @@
 using System.IO;
 using System.Windows;
 using BRIVAVIK.Parameters;
+using Kind = BRIVAVIK.Parameters.Kind;
 
 namespace BRIVAVIK
 {
