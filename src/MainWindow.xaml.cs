@@ -1,5 +1,7 @@
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
+using System.Media;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
@@ -16,7 +18,13 @@ public partial class MainWindow : Window {
 	/// </summary>
 	public static string LogDirectory { get; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "BRIVAVIK", "Logs");
 
+	/// <summary>
+	/// How many namings can be undone.
+	/// </summary>
+	private const int HistoryCapacity = 100;
+
 	private string? folder;
+	private readonly LimitedStack<MementoPack> history = new(HistoryCapacity);
 
 	public MainWindow() {
 		InitializeComponent();
@@ -52,6 +60,44 @@ public partial class MainWindow : Window {
 		ExtensionColumn.Visibility = pickUp.ExtensionColumnVisibility;
 		ItemList.ItemsSource = items;
 		ListHeader.Text = $"{pickUp.KindsName} {items.Count}件";
+		history.Clear();
+		UndoButton.IsEnabled = false;
+	}
+
+	/// <summary>
+	/// Names the selected item head + counter padded with zeros to the digit count + tail, then
+	/// counts up and selects the next item.
+	/// </summary>
+	private void Name_Click(object sender, RoutedEventArgs e) {
+		if (ItemList.SelectedItem is not ItemPack item) return;
+		// NumberStyles.None takes digits only, so both are whole numbers of 0 or more.
+		if (!decimal.TryParse(DigitsBox.Text, NumberStyles.None, CultureInfo.InvariantCulture, out decimal digits)
+			|| !decimal.TryParse(CountBox.Text, NumberStyles.None, CultureInfo.InvariantCulture, out decimal count)) {
+			SystemSounds.Exclamation.Play();
+			return;
+		}
+		FileNameBox head = HeadBox.NameBox, tail = TailBox.NameBox;
+		history.Push(new MementoPack(head.Text, head.SelectionStart, head.SelectionLength, digits, count, tail.Text, tail.SelectionStart, tail.SelectionLength, item, item.NewName));
+		UndoButton.IsEnabled = true;
+		item.NewName = head.Text + count.ToString(CultureInfo.InvariantCulture).PadLeft((int)digits, '0') + tail.Text;
+		CountBox.Text = (count + 1).ToString(CultureInfo.InvariantCulture);
+		ItemList.SelectedIndex++;
+	}
+
+	/// <summary>
+	/// Puts back the inputs and the item's new name of the newest naming.
+	/// </summary>
+	private void Undo_Click(object sender, RoutedEventArgs e) {
+		MementoPack memento = history.Pop();
+		UndoButton.IsEnabled = history.Count != 0;
+		HeadBox.NameBox.Text = memento.NameHead;
+		HeadBox.NameBox.Select(memento.NameHeadSelectionStart, memento.NameHeadSelectionLength);
+		DigitsBox.Text = memento.NameDigits.ToString(CultureInfo.InvariantCulture);
+		CountBox.Text = memento.NameCount.ToString(CultureInfo.InvariantCulture);
+		TailBox.NameBox.Text = memento.NameTail;
+		TailBox.NameBox.Select(memento.NameTailSelectionStart, memento.NameTailSelectionLength);
+		memento.Item.NewName = memento.ItemNewName;
+		ItemList.SelectedItem = memento.Item;
 	}
 
 	private void OpenLogDirectory_Click(object sender, RoutedEventArgs e) => Process.Start(new ProcessStartInfo(LogDirectory) { UseShellExecute = true });
