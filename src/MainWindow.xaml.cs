@@ -24,6 +24,8 @@ public partial class MainWindow : Window {
 	private const int HistoryCapacity = 100;
 
 	private string? folder;
+	private PickUpFactorPack? listed;
+	private List<ItemPack> items = [];
 	private readonly LimitedStack<MementoPack> history = new(HistoryCapacity);
 
 	public MainWindow() {
@@ -49,7 +51,7 @@ public partial class MainWindow : Window {
 	private void ListUp() {
 		if (folder is null) return;
 		PickUpFactorPack pickUp = new((Kinds)((ComboBoxItem)KindBox.SelectedItem).Tag);
-		List<ItemPack> items = [];
+		items = [];
 		try {
 			foreach (string path in pickUp.Enumerate(folder)) items.Add(pickUp.ItemPacking(path));
 		}
@@ -60,6 +62,7 @@ public partial class MainWindow : Window {
 		ExtensionColumn.Visibility = pickUp.ExtensionColumnVisibility;
 		ItemList.ItemsSource = items;
 		ListHeader.Text = $"{pickUp.KindsName} {items.Count}件";
+		listed = pickUp;
 		history.Clear();
 		UndoButton.IsEnabled = false;
 	}
@@ -98,6 +101,20 @@ public partial class MainWindow : Window {
 		TailBox.NameBox.Select(memento.NameTailSelectionStart, memento.NameTailSelectionLength);
 		memento.Item.NewName = memento.ItemNewName;
 		ItemList.SelectedItem = memento.Item;
+	}
+
+	/// <summary>
+	/// Renames the named items in RenameWindow, in list order, then lists the folder anew.
+	/// </summary>
+	private void Rename_Click(object sender, RoutedEventArgs e) {
+		Queue<RenamePack> tasks = new(items.Where(item => item.NewName is not null).Select(item => new RenamePack(item.NowName + item.Extension, item.NewName + item.Extension)));
+		if (tasks.Count == 0) {
+			MessageBox.Show("新しい名前が付いた項目がありません。", Title, MessageBoxButton.OK, MessageBoxImage.Information);
+			return;
+		}
+		// Items are listed only from a chosen folder, so both are set here.
+		new RenameWindow(folder!, listed!.Kind, tasks) { Owner = this }.ShowDialog();
+		ListUp();
 	}
 
 	private void OpenLogDirectory_Click(object sender, RoutedEventArgs e) => Process.Start(new ProcessStartInfo(LogDirectory) { UseShellExecute = true });
