@@ -8,9 +8,6 @@ using System.Windows.Input;
 namespace ASF_WPF.UsefulControls;
 
 public class RestrictionTextBox : TextBox {
-	public RestrictionTextBox() : base() {
-	}
-
 	public void SetupFileNameMode() {
 		PreviewTextInput += (sender, e) => e.Handled = !IsFileName(e.Text);
 		DataObject.AddPastingHandler(this, (sender, e) => {
