@@ -81,7 +81,11 @@ namespace BRIVAVIK
                 }
                 else
                 {
-                    InProgress = ProgressStatus.Proper;
+                    // A run that ended while the dialog was open keeps its state.
+                    if (InProgress == ProgressStatus.Pause)
+                    {
+                        InProgress = ProgressStatus.Proper;
+                    }
                     // Cancelling the close keeps the window open, and the worker goes on once the
                     // state is back to Proper.
                     e.Cancel = true;
@@ -135,8 +139,9 @@ namespace BRIVAVIK
             {
                 // すべての操作を完遂
                 case ProgressStatus.Proper:
-                    // Proper here means the loop ended because the queue was empty, not because of
-                    // a stop request.
+                case ProgressStatus.Pause:
+                    // Proper or Pause here means the loop ended because the queue was empty, not
+                    // because of a stop request.
                     Log.AppendText("完了");
                     InProgress = ProgressStatus.Complete;
                     break;
