@@ -57,15 +57,15 @@ namespace BRIVAVIK
 				this.Enumerate = Directory.EnumerateDirectories;
 				this.ItemPacking = path =>
 				{
-					DirectoryInfo temporary = new DirectoryInfo(path);
+					DirectoryInfo directory = new DirectoryInfo(path);
 					return new ItemPack
 					(
 						Path.GetFileName(path),
 						null,
 						"",
-						temporary.CreationTime,
-						temporary.LastWriteTime,
-						temporary.LastAccessTime
+						directory.CreationTime,
+						directory.LastWriteTime,
+						directory.LastAccessTime
 					);
 				};
 				break;
@@ -78,15 +78,15 @@ namespace BRIVAVIK
 				this.Enumerate = Directory.EnumerateFiles;
 				this.ItemPacking = path =>
 				{
-					FileInfo temporary = new FileInfo(path);
+					FileInfo file = new FileInfo(path);
 					return new ItemPack
 					(
 						Path.GetFileNameWithoutExtension(path),
 						null,
 						Path.GetExtension(path),
-						temporary.CreationTime,
-						temporary.LastWriteTime,
-						temporary.LastAccessTime
+						file.CreationTime,
+						file.LastWriteTime,
+						file.LastAccessTime
 					);
 				};
 				break;
